@@ -1,0 +1,260 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Holoville.HOTween;
+using Holoville.HOTween.Core;
+
+/// <summary>
+/// Owns the two player beams (index 0 and 1, matching playerID) and the combined beam; players
+/// submit rays each frame and this class decides hits, crossing and damage.
+/// </summary>
+public class LaserController : MonoBehaviour {
+	public GameObject bLaserPrefab;
+	public GameObject rLaserPrefab;
+	public GameObject pLaserPrefab;
+	
+	/// <summary>
+	/// Index is the player id: element 0 is the first prefab, element 1 the second; the combined
+	/// beam is kept apart in pl.
+	/// </summary>
+	private List<Laser> ll = new List<Laser>();
+	Laser pl;
+
+	private SoundManager sm;
+	private bool isCross = false;
+
+	public int sLaserDamage = 10;
+	public int wLaserDamage = 30;
+
+
+	/// <summary>
+	/// Holds only rays submitted since the last FixedUpdate, so a player that stops calling Shoot
+	/// loses its beam.
+	/// </summary>
+	private Dictionary<int, Ray> rayList = new Dictionary<int, Ray> ();
+	
+	public string crossSe = "twin_se_twinlight03";
+
+	// Use this for initialization
+	void Start () {
+		// create lasers
+		GameObject obj = (GameObject)Instantiate (bLaserPrefab, Vector3.zero, Quaternion.identity);
+		Laser l = obj.GetComponent<Laser> ();
+		ll.Add (l);
+
+		obj = (GameObject)Instantiate (rLaserPrefab, Vector3.zero, Quaternion.identity);
+		l = obj.GetComponent<Laser> ();
+		ll.Add (l);
+		
+		obj = (GameObject)Instantiate (pLaserPrefab, Vector3.zero, Quaternion.identity);
+		pl = obj.GetComponent<Laser> ();
+
+		obj = GameObject.FindGameObjectWithTag ("SoundManager");
+		sm = obj.GetComponent<SoundManager>();
+
+		// Beams start hidden until a ray is submitted.
+		ll[0].Deactivate();
+		ll[1].Deactivate();
+		pl.Deactivate();
+	}
+
+	void FixedUpdate(){
+		// While paused, rays are kept and beams stay as drawn.
+		if (Time.timeScale <= float.Epsilon) return;
+
+		// Clearing here means Update sees a ray only if Shoot ran after the last physics step.
+		rayList.Clear ();
+
+		ll[0].Deactivate();
+		ll[1].Deactivate();
+		
+		pl.Deactivate();
+	}
+
+	// Call by Player from its pos
+	public void Shoot(int playerId, Ray r) {
+		// A later call in the same frame overwrites the earlier ray for that player.
+		rayList [playerId] = r;
+	}
+
+	// Call from Update
+	private void UpdateOneRay(int playerId){
+		// A player with no ray this frame gets no beam and deals no damage.
+		if (!rayList.ContainsKey(playerId)) return;
+		
+		Ray r = rayList [playerId];
+		Vector3 end;
+
+		RaycastHit hit;
+		// Beam length is capped at 100 units; with no hit the beam is drawn to that length.
+		if (Physics.Raycast (r, out hit, 100)) {
+			end = hit.point;
+			Rect rect = new Rect(0, 0, Screen.width, Screen.height);
+			Vector3 worldToScreenHitPos = Camera.main.WorldToScreenPoint(end);
+			// Only hits visible on screen deal damage, so off-screen enemies are not hurt.
+			if (rect.Contains (worldToScreenHitPos)) {
+				Health hp = hit.collider.gameObject.GetComponent<Health>();
+				if (hp != null) {
+					hp.hpAdd(-1 * sLaserDamage);
+				}
+			}
+		} else {
+			end = (r.origin + r.direction * 100);
+		}
+		
+		ll[playerId].startPoint = r.origin;
+		ll[playerId].endPoint = end;
+		
+		ll[playerId].Activate();
+	}
+
+	// Update is called once per frame
+	public void Update () {
+		if (Time.timeScale <= float.Epsilon) return;
+
+		// Crossing needs both rays; with one ray each beam is handled on its own.
+		if (!rayList.ContainsKey(0) || !rayList.ContainsKey(1)) {
+			// not two rays
+			UpdateOneRay(0);
+			UpdateOneRay(1);
+			
+			isCross = false;
+		} else {
+			// get xz 2D vector
+			Vector2[] d2 = new Vector2[2];
+			for (int i = 0; i < 2; i++) {
+				Ray r = rayList [i];
+				Vector3 rd = r.direction;
+				// Directions are scaled to length 100 so the segment parameters below cover the
+				// full beam range.
+				Vector3 v = rd.normalized * 100;
+				d2[i] = new Vector2(v.x, v.z);
+			}
+			
+			float[] dist = new float[2]{float.MaxValue, float.MaxValue};
+			Vector3 cross = rayList[0].origin;
+			
+			// 2D cross product of the two directions on the xz plane; zero means parallel beams
+			// that never meet.
+			float det = d2[0].x * d2[1].y - d2[0].y * d2[1].x;
+			if (det == 0) {
+				// never crosstalk
+				dist[0] = float.MaxValue;
+				dist[1] = float.MaxValue;
+			} else {
+				Vector2 v2p = new Vector2(rayList[1].origin.x - rayList[0].origin.x, rayList[1].origin.z - rayList[0].origin.z);
+				float t1 = v2p.x * d2[0].y - v2p.y * d2[0].x;
+				float t2 = v2p.x * d2[1].y - v2p.y * d2[1].x;
+				const float epsilon = 0.00001f;
+				// Segment parameters: 0..1 means the crossing lies within each 100-unit beam, e.g.
+				// u1 = 0.5 puts it 50 units out along beam 0.
+				float u1 = t2 / det;
+				float u2 = t1 / det;
+				// The small epsilon lets a crossing exactly at a beam's start or end still count.
+				if (u1 < -epsilon || u1 > 1f + epsilon || u2 < -epsilon || u2 > 1f + epsilon) {
+					// not crosstalk
+					dist[0] = float.MaxValue;
+					dist[1] = float.MaxValue;
+				} else {
+					Vector3 v = new Vector3 (d2[0].x * u1, rayList[0].origin.y, d2[0].y * u1);
+					cross = rayList[0].origin + v;
+					dist[0] = Vector3.Distance (rayList[0].origin, cross);
+					dist[1] = Vector3.Distance (rayList[1].origin, cross);
+				}
+			}
+			
+			// issue a ray first
+			bool[] isHit = new bool[2];
+			RaycastHit[] hit = new RaycastHit[2];
+			Rect rect = new Rect(0, 0, Screen.width, Screen.height);
+			for (int i = 0; i < 2; i++) {
+				isHit[i] = Physics.Raycast (rayList[i], out hit[i], dist[i]);
+			}
+			
+			// When one beam is blocked before the crossing, the other cannot cross either, so it
+			// is recast at full range.
+			if (isHit[0] && !isHit[1]) {
+				isHit[1] = Physics.Raycast (rayList[1], out hit[1], 100);
+			} else if (!isHit[0] && isHit[1]) {
+				isHit[0] = Physics.Raycast (rayList[0], out hit[0], 100);
+			}
+			
+			for (int i = 0; i < 2; i++) {
+				
+				if (isHit[i]) {
+					
+					Vector3 hitPos = hit[i].point;
+					
+					Vector3 worldToScreenHitPos = Camera.main.camera.WorldToScreenPoint(hitPos);
+					Ray r = rayList [i];
+					
+					if (rect.Contains (worldToScreenHitPos)) {
+						Health hp = hit[i].collider.gameObject.GetComponent<Health>();
+						if (hp != null) {
+							hp.hpAdd(-1 * sLaserDamage);
+						}
+					} else {
+						hitPos = (r.origin + r.direction * 100);
+					}
+					
+					// d2 is reused: from here it holds each beam's drawn extent on the xz plane
+					// instead of its direction.
+					d2[i] = new Vector2 (hitPos.x - r.origin.x, hitPos.z - r.origin.z);
+				}
+			}	
+
+			// Any hit before the crossing cancels the combined beam and the cross sound may play
+			// again next time.
+			if (isHit[0] || isHit[1]) {
+				// if either cross point or hit point is beyond laser beam range, not cross
+				ll[0].startPoint = rayList[0].origin;
+				ll[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, rayList[0].origin.y, d2[0].y);
+				ll[0].Activate ();
+				
+				ll[1].startPoint = rayList[1].origin;
+				ll[1].endPoint = rayList [1].origin + new Vector3 (d2 [1].x, rayList[1].origin.y, d2[1].y);
+				ll[1].Activate ();
+				isCross = false;  
+			} else {
+				// draw laser
+				ll[0].startPoint = rayList[0].origin;
+				ll[0].endPoint = cross;
+				ll[0].Activate ();
+				
+				ll[1].startPoint = rayList[1].origin;
+				ll[1].endPoint = cross;
+				ll[1].Activate ();
+				
+				// isCross makes the cross sound play once per crossing instead of every frame.
+				if (!isCross) {
+					sm.PlaySE(crossSe);
+					isCross = true;
+				}
+				
+				// issue penta ray
+				Ray ray = new Ray (cross, new Vector3 (d2 [0].x + d2 [1].x, cross.y, d2 [0].y + d2 [1].y));
+				Vector3 end;
+
+				RaycastHit hit2;
+				if (Physics.Raycast (ray, out hit2, 100)) {
+					Vector3 worldToScreenHitPos = Camera.main.camera.WorldToScreenPoint(hit2.point);
+					end = hit2.point;
+					Rect rect2 = new Rect(0, 0, Screen.width, Screen.height);
+					if (rect2.Contains (worldToScreenHitPos)) {
+						Health hp = hit2.collider.gameObject.GetComponent<Health>();
+						if (hp != null) {
+							// The combined beam uses wLaserDamage instead of sLaserDamage.
+							hp.hpAdd(-1 * wLaserDamage);
+						}
+					}
+				} else {
+					end = (ray.origin + ray.direction * 100);
+				}
+				
+				pl.startPoint = ray.origin;
+				pl.endPoint = end;
+				
+				pl.Activate();
+			}
+		}
+	}
+}
