@@ -202,9 +202,9 @@ public class LaserController : MonoBehaviour {
 				}
 			}	
 
-			// Any hit before the crossing cancels the combined beam and the cross sound may play
-			// again next time.
-			if (isHit[0] || isHit[1]) {
+			// Any hit before the crossing, or no crossing within range, cancels the combined beam
+			// and the cross sound may play again next time.
+			if (isHit[0] || isHit[1] || dist[0] == float.MaxValue) {
 				// if either cross point or hit point is beyond laser beam range, not cross
 				ll[0].startPoint = rayList[0].origin;
 				ll[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, rayList[0].origin.y, d2[0].y);
