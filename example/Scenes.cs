@@ -23,7 +23,7 @@ public static class Scenes
 		go => go.AddComponent<BossWeaponController_roi8> (),
 	};
 
-	/// <summary>Each boss's FSM: a state per action, moveMode 1 and 2 in turn.</summary>
+	/// <summary>Each boss's FSM: a state per action, moveMode 1 (one full sway) and 2 in turn.</summary>
 	static readonly string[][] bossActions = {
 		new[] { "FireAndSpawn", "Fire1" },
 		new[] { "FireCross", "FireCrossRand" },
@@ -210,7 +210,7 @@ public static class Scenes
 		string[] actions = bossActions[n - 1];
 		fsm.states = new FsmState[actions.Length];
 		for (int i = 0; i < actions.Length; i++) {
-			fsm.states[i] = new FsmState { moveMode = 1 + i % 2, action = actions[i], interval = 1f, duration = 2f };
+			fsm.states[i] = new FsmState { moveMode = 1 + i % 2, action = actions[i], interval = 1f, duration = i % 2 == 0 ? 2f * Mathf.PI : 2f };
 		}
 		BossWeaponController weapon = bossControllers[n - 1] (go);
 		weapon.fsm = fsm;

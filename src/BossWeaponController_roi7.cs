@@ -14,7 +14,7 @@ public class BossWeaponController_roi7 : BossWeaponController {
 		int curMoveMode = fsm.FsmVariables.GetFsmInt("moveMode").Value;
 		if( curMoveMode != preMoveMode ){
 			defaultPosition = gameObject.transform.position;
-			startTime = Time.frameCount;
+			startTime = Time.time;
 			preMoveMode = curMoveMode;
 			shotSpawnPositionBackup = new Vector3[shotSpawn.Length];
 			for (int i=0; i<shotSpawn.Length; i++) {
