@@ -40,9 +40,10 @@ public static class Scenes
 	{
 		Host.RegisterScene ("title", Title);
 		Host.RegisterScene ("main_roi", MainRoi);
-		// LaserController reads the rays the players submit in the same frame; tweens move their
-		// targets after the scripts have.
+		// LaserController reads the rays the players submit in the same frame, and each Laser draws
+		// what it was given; tweens move their targets after the scripts have.
 		Host.SetExecutionOrder (typeof (LaserController), 100);
+		Host.SetExecutionOrder (typeof (Laser), 150);
 		Host.SetExecutionOrder (typeof (Holoville.HOTween.Core.TweenRunner), 200);
 	}
 

@@ -321,8 +321,7 @@ namespace UnityEngine
 
 		internal static void Reset ()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
-			objects.Clear ();
+			foreach (GameObject go in objects.ToArray ()) DestroyNow (go);
 			destroys.Clear ();
 			invokes.Clear ();
 			coroutines.Clear ();
