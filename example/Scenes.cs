@@ -110,6 +110,9 @@ public static class Scenes
 		}
 		Button ("ShareButton", ui, controller, "ShareClicked");
 		Button ("LeaderBoardButton", ui, controller, "LeaderBoardClicked");
+		Button ("LeaderBoardsButton", ui, social, "ShowLeaderBoard");
+		Button ("AchievementsButton", ui, social, "ShowAchievements");
+		Button ("SignOutButton", ui, social, "SignOut");
 		GameObject highScore = Make ("HighScoreWindow", ui);
 		Label ("HighScoreText", highScore);
 		ProgressBar (highScore);

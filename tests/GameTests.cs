@@ -36,6 +36,7 @@ public class GameTests
 		Program.Wait (1.5f);
 		string output = Play.Output (() => Play.ClearLevel ());
 		Assert.Contains ("twin_se_die(boss)", output);
+		Assert.Null (GameObject.FindGameObjectWithTag ("BossHPBar"));
 		Assert.Equal ("2", Play.Text ("GameLevelText"));
 		Assert.Equal ("Level 2", Play.Text ("GameClearText"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("highlevel", 1));

@@ -75,12 +75,12 @@ public class PartsTests
 		Assert.True (signedIn);
 		Assert.Contains ("Leaderboard LEADERBOARD_ID: 50", Play.Output (() => gpg.RegisterScore (50, true)));
 		Assert.Equal ("", Play.Output (() => gpg.RegisterScore (20)));
-		Assert.Contains ("Leaderboard LEADERBOARD_ID: 50", Play.Output (() => gpg.ShowLeaderBoard ()));
+		Assert.Contains ("Leaderboard LEADERBOARD_ID: 50", Play.Output (() => Program.Click ("LeaderBoardsButton")));
 		Assert.Contains ("Leaderboard LEADERBOARD_ID: 50", Play.Output (() => gpg.ShowMyLeaderBoard ()));
-		Assert.Equal ("Achievements: none\n", Play.Output (() => gpg.ShowAchievements ()));
-		Assert.Contains ("signed out", Play.Output (() => gpg.SignOut ()));
+		Assert.Equal ("Achievements: none\n", Play.Output (() => Program.Click ("AchievementsButton")));
+		Assert.Contains ("signed out", Play.Output (() => Program.Click ("SignOutButton")));
 		Assert.False (Social.localUser.authenticated);
-		string output = Play.Output (() => gpg.ShowAchievements ());
+		string output = Play.Output (() => Program.Click ("AchievementsButton"));
 		Assert.Contains ("signed in", output);
 		Assert.Contains ("Achievements: none", output);
 	}
