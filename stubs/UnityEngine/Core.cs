@@ -145,7 +145,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public string tag { get { return go.tag; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
