@@ -209,15 +209,18 @@ namespace UnityEngine
 			return keyed.ConvertAll (k => k.Value);
 		}
 
+		/// <summary>Start for each behaviour that has not started, then the message for all.</summary>
 		static void Run (string message)
 		{
-			foreach (Behaviour b in Ordered ()) {
-				if (!Runs (b)) continue;
-				if (!b.started) {
+			List<Behaviour> ordered = Ordered ();
+			foreach (Behaviour b in ordered) {
+				if (Runs (b) && !b.started) {
 					b.started = true;
 					Call (b, "Start");
 				}
-				if (Runs (b)) Call (b, message);
+			}
+			foreach (Behaviour b in ordered) {
+				if (Runs (b) && b.started) Call (b, message);
 			}
 		}
 
