@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -198,15 +199,8 @@ namespace UnityEngine
 		{
 			List<Behaviour> list = new List<Behaviour> ();
 			foreach (GameObject go in Live ()) list.AddRange (go.GetComponents<Behaviour> ());
-			int n = 0;
-			List<KeyValuePair<int, Behaviour>> keyed = list.ConvertAll (b => new KeyValuePair<int, Behaviour> (n++, b));
-			keyed.Sort ((a, b) => {
-				int oa, ob;
-				executionOrder.TryGetValue (a.Value.GetType (), out oa);
-				executionOrder.TryGetValue (b.Value.GetType (), out ob);
-				return oa != ob ? oa.CompareTo (ob) : a.Key.CompareTo (b.Key);
-			});
-			return keyed.ConvertAll (k => k.Value);
+			int order;
+			return list.OrderBy (b => executionOrder.TryGetValue (b.GetType (), out order) ? order : 0).ToList ();
 		}
 
 		/// <summary>Start for each behaviour that has not started, then the message for all.</summary>
