@@ -23,7 +23,11 @@ public static class Scenes
 		go => go.AddComponent<BossWeaponController_roi8> (),
 	};
 
-	/// <summary>Each boss's FSM: a state per action, moveMode 1 (one full sway) and 2 in turn.</summary>
+	/// <summary>Long enough for two beams held on the last boss to take its 3900 hp (600 hp a second each).</summary>
+	public const float QuietSeconds = 5f;
+
+	/// <summary>Each boss's FSM: a quiet first state (moveMode 0, no action) for QuietSeconds, then
+	/// a state per action, moveMode 1 (one full sway) and 2 in turn.</summary>
 	static readonly string[][] bossActions = {
 		new[] { "FireAndSpawn", "Fire1" },
 		new[] { "FireCross", "FireCrossRand" },
@@ -212,9 +216,10 @@ public static class Scenes
 		health.hpBarPrefab = hpBar;
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM> ();
 		string[] actions = bossActions[n - 1];
-		fsm.states = new FsmState[actions.Length];
+		fsm.states = new FsmState[actions.Length + 1];
+		fsm.states[0] = new FsmState { moveMode = 0, duration = QuietSeconds };
 		for (int i = 0; i < actions.Length; i++) {
-			fsm.states[i] = new FsmState { moveMode = 1 + i % 2, action = actions[i], interval = 1f, duration = i % 2 == 0 ? 2f * Mathf.PI : 2f };
+			fsm.states[i + 1] = new FsmState { moveMode = 1 + i % 2, action = actions[i], interval = 1f, duration = i % 2 == 0 ? 2f * Mathf.PI : 2f };
 		}
 		BossWeaponController weapon = bossControllers[n - 1] (go);
 		weapon.fsm = fsm;

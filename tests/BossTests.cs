@@ -48,8 +48,9 @@ public class BossTests
 		return runs;
 	}
 
-	/// <summary>Job 12, each boss: it moves in moveMode 1; in moveMode 2 it holds still while its spawn
-	/// points slide; each Fire action fires; _roi1 spawns an enemy, _roi8 moves its hands.</summary>
+	/// <summary>Job 12, each boss: it first stands still and fires nothing; it moves in moveMode 1; in
+	/// moveMode 2 it holds still while its spawn points slide; each Fire action fires; _roi1 spawns an
+	/// enemy, _roi8 moves its hands.</summary>
 	[Theory]
 	[InlineData (1)]
 	[InlineData (2)]
@@ -64,7 +65,9 @@ public class BossTests
 		Health boss = Play.ReachBoss (level);
 		FsmState[] states = boss.GetComponent<PlayMakerFSM> ().states;
 		List<StateRun> runs = RunStates (boss, states.Length);
-		for (int i = 0; i < states.Length; i++) {
+		Assert.Equal (runs[0].start, runs[0].end);
+		Assert.Equal (0, runs[0].bolts + runs[0].enemies);
+		for (int i = 1; i < states.Length; i++) {
 			StateRun run = runs[i];
 			string action = states[i].action;
 			if (states[i].moveMode == 1) {
@@ -112,7 +115,7 @@ public class BossTests
 	{
 		Health boss = Play.ReachBoss (level);
 		Vector3 last = boss.transform.position;
-		for (int i = 0; i < 60 * 9; i++) {
+		for (int i = 0; i < 60 * (Scenes.QuietSeconds + 9); i++) {
 			Host.Step (Play.Frame);
 			Assert.True (Vector3.Distance (last, boss.transform.position) < 0.5f, "jumped at " + Time.time);
 			last = boss.transform.position;

@@ -82,7 +82,7 @@ public class GameTests
 		GameController gc = Play.Game ();
 		PlayerPrefs.SetInt ("highlevel", 3);
 		Health boss = Play.ReachBoss ();
-		Program.Wait (0.5f);
+		Program.Wait (Scenes.QuietSeconds + 0.5f);
 		string output = Play.Output (() => {
 			Play.Touch (Play.Enemies ()[0].gameObject, Play.Player (1));
 			Host.Step (Play.Frame);

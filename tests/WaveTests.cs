@@ -83,7 +83,7 @@ public class WaveTests
 		boss.hpAdd (-180);
 		Material material = boss.GetComponent<SpriteRenderer> ().sharedMaterial;
 		Assert.Equal (boss.blinkColor, material.color);
-		output += Play.Output (() => Program.Wait (1.1f));
+		output += Play.Output (() => Program.Wait (Scenes.QuietSeconds + 1.1f));
 		Assert.Equal (Color.white, material.color);
 		Assert.Equal (0.9f, bar.value, 3);
 		Assert.Contains ("twin_bgm_bossbattle", output);
