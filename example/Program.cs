@@ -75,6 +75,9 @@ public static class Program
 
 	public static void Show ()
 	{
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform> ()) {
+			if (t.name.EndsWith ("Window")) Console.WriteLine ("  window " + t.name);
+		}
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel> ()) {
 			if (label.enabled) Console.WriteLine ("  label " + label.name + ": " + label.text);
 		}
