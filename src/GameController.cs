@@ -532,7 +532,9 @@ public class GameController : MonoBehaviour {
 		Everyplay.StartRecording();
 		gameUIRoot.transform.FindChild("RecordButton").gameObject.SetActive(false);
 		gameUIRoot.transform.FindChild("StopRecordButton").gameObject.SetActive(true);
-		socialShare.shareWithEveryplay = true;
+		if( null != socialShare ){
+			socialShare.shareWithEveryplay = true;
+		}
 		movieAvailable = true;
 	}
 
@@ -574,11 +576,11 @@ public class GameController : MonoBehaviour {
 
 	public void ShareClicked(){
 		// A clip recorded in this session is shared when possible; otherwise a text message with
-		// the stored high score is posted.
+		// the stored high score is posted, when the title's SocialShare is there.
 		if( movieAvailable && null != socialShare && socialShare.shareWithEveryplay ){
 			Everyplay.PlayLastRecording();
 		}
-		else{
+		else if( null != socialShare ){
 			string storeUrl = "https://play.google.com/store/apps/details?id=net.obtebex.itwinlight";
 			
 			string shareMessage = "My score is " + PlayerPrefs.GetInt("highscore", 0) + ". Beat your score on Twinlight! #Twinlight " + storeUrl;
@@ -639,6 +641,8 @@ public class GameController : MonoBehaviour {
 				           .Ease(EaseType.Linear)
 				           );
 			}
+			// Cleared so the exit tween is added once, though GameOver runs every frame.
+			bossFlg = false;
 		}
 		GameObject[] gos = GameObject.FindGameObjectsWithTag("BossHPBar");
 		if( null!=gos && gos.Length!=0 ){

@@ -66,7 +66,9 @@ public class Health : MonoBehaviour {
 		if( 0 >= currentHP ){
 			
 			Instantiate(explosionPrefab, this.gameObject.transform.position, Quaternion.identity);
-			gameController.AddScore(scoreValue);
+			if( null != gameController ){
+				gameController.AddScore(scoreValue);
+			}
 
 			GameObject		scoreGO = (GameObject)Instantiate(scorePrefab);
 			if( null != scoreGO ){

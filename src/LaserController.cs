@@ -155,7 +155,7 @@ public class LaserController : MonoBehaviour {
 					dist[0] = float.MaxValue;
 					dist[1] = float.MaxValue;
 				} else {
-					Vector3 v = new Vector3 (d2[0].x * u1, rayList[0].origin.y, d2[0].y * u1);
+					Vector3 v = new Vector3 (d2[0].x * u1, 0, d2[0].y * u1);
 					cross = rayList[0].origin + v;
 					dist[0] = Vector3.Distance (rayList[0].origin, cross);
 					dist[1] = Vector3.Distance (rayList[1].origin, cross);
@@ -207,11 +207,11 @@ public class LaserController : MonoBehaviour {
 			if (isHit[0] || isHit[1] || dist[0] == float.MaxValue) {
 				// if either cross point or hit point is beyond laser beam range, not cross
 				ll[0].startPoint = rayList[0].origin;
-				ll[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, rayList[0].origin.y, d2[0].y);
+				ll[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, 0, d2[0].y);
 				ll[0].Activate ();
 				
 				ll[1].startPoint = rayList[1].origin;
-				ll[1].endPoint = rayList [1].origin + new Vector3 (d2 [1].x, rayList[1].origin.y, d2[1].y);
+				ll[1].endPoint = rayList [1].origin + new Vector3 (d2 [1].x, 0, d2[1].y);
 				ll[1].Activate ();
 				isCross = false;  
 			} else {
@@ -231,7 +231,7 @@ public class LaserController : MonoBehaviour {
 				}
 				
 				// issue penta ray
-				Ray ray = new Ray (cross, new Vector3 (d2 [0].x + d2 [1].x, cross.y, d2 [0].y + d2 [1].y));
+				Ray ray = new Ray (cross, new Vector3 (d2 [0].x + d2 [1].x, 0, d2 [0].y + d2 [1].y));
 				Vector3 end;
 
 				RaycastHit hit2;

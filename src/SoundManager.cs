@@ -104,8 +104,8 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts s after one second while fading out whatever is playing; unknown names do nothing and
-	/// delay is not used.
+	/// Starts s after one second while fading out whatever else is playing; unknown names do nothing
+	/// and delay is not used.
 	/// </summary>
 	public void PlayBgm (string s, float delay = 0.0f)
 	{
@@ -113,11 +113,13 @@ public class SoundManager : MonoBehaviour
 			return;
 		}
 		
-		// Cancels a pending start so only the last requested track begins.
+		// Cancels a pending start so only the last requested track begins, and running fades so
+		// none lowers s after it starts; the other tracks fade again below.
 		StopCoroutine("PlayBgmSub");
+		StopCoroutine("DecrementVolume");
 		
 		foreach (KeyValuePair <string, AudioSource> kvp in bgmSrcList) {
-			if (kvp.Value.isPlaying) {
+			if (kvp.Value.isPlaying && kvp.Key != s) {
 				StartCoroutine ("DecrementVolume", kvp.Value);
 			}
 		}

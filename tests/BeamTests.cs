@@ -5,6 +5,9 @@ public class BeamTests
 {
 	static float Angle (Transform t) { return Mathf.Atan2 (t.forward.x, t.forward.z) * Mathf.Rad2Deg; }
 
+	/// <summary>Both beams start half a unit above the play plane.</summary>
+	static void Raise () { Play.Player (0).shotSpawn.localPosition = Play.Player (1).shotSpawn.localPosition = new Vector3 (0, 0.5f, 0); }
+
 	/// <summary>Job 7: a press across a player's area turns its stick from -77 to +77 degrees; a big jump sounds.</summary>
 	[Fact]
 	public void PressTurnsTheStick ()
@@ -65,16 +68,18 @@ public class BeamTests
 		Play.Game ();
 		Program.Wait (0.4f);
 		UISlider bar = Play.Target (new Vector3 (0, 0, 2), 3000);
+		Raise ();
 		string output = Play.Output (() => {
 			Play.Aim (30, -30);
 			Program.Wait (0.2f);
 		});
-		Vector3 cross = new Vector3 (0, 0, -12 + 8 * Mathf.Cos (30 * Mathf.Deg2Rad));
+		Vector3 cross = new Vector3 (0, 0.5f, -12 + 8 * Mathf.Cos (30 * Mathf.Deg2Rad));
 		Assert.Equal (cross, Play.Beam ("BlueLaser").endPoint);
 		Assert.Equal (cross, Play.Beam ("RedLaser").endPoint);
 		Laser combined = Play.Beam ("PurpleLaser");
 		Assert.True (combined.inner.enabled);
 		Assert.Equal (cross, combined.startPoint);
+		Assert.Equal (0.5f, combined.endPoint.y, 3);
 		Assert.Equal (1, output.Split ("twin_se_twinlight03").Length - 1);
 		float hp = bar.value;
 		Host.Step (Play.Frame);
@@ -105,11 +110,13 @@ public class BeamTests
 		Play.Game ();
 		Program.Wait (0.4f);
 		UISlider bar = Play.Target (new Vector3 (-2, 0, -12 + 4 * Mathf.Cos (30 * Mathf.Deg2Rad)), 1000);
+		Raise ();
 		Play.Aim (30, -30);
 		Program.Wait (0.1f);
 		Assert.False (Play.Beam ("PurpleLaser").inner.enabled);
 		Laser other = Play.Beam ("RedLaser");
 		Assert.Equal (100f, Vector3.Distance (other.startPoint, other.endPoint), 2);
+		Assert.Equal (0.5f, other.endPoint.y, 3);
 		float hp = bar.value;
 		Host.Step (Play.Frame);
 		Assert.Equal (hp - 0.01f, bar.value, 4);

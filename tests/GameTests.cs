@@ -94,7 +94,6 @@ public class GameTests
 		Program.Wait (5f);
 		Assert.False (gc.gameoverWindow.activeSelf);
 		Vector3 exit = new Vector3 (0, 0, 40);
-		float before = Vector3.Distance (boss.transform.position, exit);
 		Program.Wait (0.5f);
 		Assert.True (gc.gameoverWindow.activeSelf);
 		Assert.Equal (Play.Text ("ScoreText"), PlayerPrefs.GetInt ("highscore").ToString ());
@@ -102,7 +101,7 @@ public class GameTests
 		Assert.Null (GameObject.Find ("Dot4"));
 		Assert.Contains ("Leaderboard LEADERBOARD_ID: " + Play.Text ("ScoreText"), Play.Output (() => Social.ShowLeaderboardUI ()));
 		Assert.Null (GameObject.FindGameObjectWithTag ("BossHPBar"));
-		Program.Wait (0.5f);
-		Assert.True (Vector3.Distance (boss.transform.position, exit) < before);
+		Program.Wait (1.5f);
+		Assert.True (Vector3.Distance (boss.transform.position, exit) < 10f);
 	}
 }

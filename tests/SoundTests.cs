@@ -23,6 +23,10 @@ public class SoundTests
 		Assert.False (Play.Source ("twin_bgm_menu").isPlaying);
 		Assert.True (Play.Source ("twin_bgm_bossbattle").isPlaying);
 
+		// The track already playing starts again and stays.
+		sm.PlayBgm ("twin_bgm_bossbattle");
+		Program.Wait (2.5f);
+		Assert.Equal (1f, Play.Source ("twin_bgm_bossbattle").volume);
 		sm.StopBgm ();
 		Program.Wait (1.2f);
 		Assert.False (Play.Source ("twin_bgm_bossbattle").isPlaying);
