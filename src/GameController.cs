@@ -91,8 +91,8 @@ public class GameController : MonoBehaviour {
 	/// seconds.
 	/// </summary>
 	private	float						showTime		= Screen.height / 2;		// レベル表示の時間
-	private	float							time1;
-	private	float							time2;
+	private	float							showTimeLeft;
+	private	float							gameoverWaitTimeLeft;
 	private SoundManager					sm;
 	private GPGTool							gpg;										// Google Play Game サービストゥールクラス
 	private	bool						isRegisterScore;							// ハイスコアを発行したか
@@ -154,8 +154,8 @@ public class GameController : MonoBehaviour {
 		// startWait, so the players are added before any hazard appears.
 		StartCoroutine(SpawnWaves());
 
-		time1 = showTime;
-		time2 = gameoverWaitTime;
+		showTimeLeft = showTime;
+		gameoverWaitTimeLeft = gameoverWaitTime;
 
 		float	edge = 0.1f;
 
@@ -278,10 +278,10 @@ public class GameController : MonoBehaviour {
 		}
 
 		if( true == gameClearText.enabled ){
-			time1 -= Time.deltaTime * SPEED;
-			if( time1 <= 0.0 ){
+			showTimeLeft -= Time.deltaTime * SPEED;
+			if( showTimeLeft <= 0.0 ){
 				gameClearText.enabled = false;
-				time1 = showTime;
+				showTimeLeft = showTime;
 			}
 		}
 
@@ -297,7 +297,7 @@ public class GameController : MonoBehaviour {
 			{
 				
 				
-				PlayerController	controller = (PlayerController)g.GetComponent<PlayerController>();
+				PlayerController	controller = g.GetComponent<PlayerController>();
 				if( null != controller ){
 					controller.CreateExplosion();
 				}
@@ -312,10 +312,10 @@ public class GameController : MonoBehaviour {
 		// Gameoverになってからゲームオーバー画面を表示するまでの待ち時間
 		if (false == isPause && true == gameOver)
 		{
-			time2 -= Time.deltaTime * SPEED;
+			gameoverWaitTimeLeft -= Time.deltaTime * SPEED;
 			
 			// 待ち時間が0になったらゲームオーバー処理
-			if (time2 <= 0)
+			if (gameoverWaitTimeLeft <= 0)
 			{
 				// GameOver keeps being called each frame after the wait; its window and score
 				// guards stop the screen and leaderboard post from repeating.
@@ -332,9 +332,9 @@ public class GameController : MonoBehaviour {
 	{
 		for (int i = 0; i < spawns.Length; i++)
 		{
-			spawn = (SpawnData)spawns[i];
-			hazards = (HazardData[])spawn.hazards;
-			spawnPaths = (SpawnPath[])spawn.spawnPaths;
+			spawn = spawns[i];
+			hazards = spawn.hazards;
+			spawnPaths = spawn.spawnPaths;
 
 			// This wait keeps the waves in order, because each wave begins only after the previous
 			// one finishes.
@@ -350,8 +350,8 @@ public class GameController : MonoBehaviour {
 				}
 				// Each hazard picks a random type and path entry from the wave's lists; neither
 				// list may be empty.
-				HazardData hazardInfo = (HazardData)hazards[Random.Range(0, hazards.Length)];
-				spawnPath = (SpawnPath)spawnPaths[Random.Range(0, spawnPaths.Length)];
+				HazardData hazardInfo = hazards[Random.Range(0, hazards.Length)];
+				spawnPath = spawnPaths[Random.Range(0, spawnPaths.Length)];
 
 				int				spawnDirection	= spawnPath.startPosition;
 				Vector3			spawnValue		= spawnValues[spawnDirection];
@@ -692,7 +692,7 @@ public class GameController : MonoBehaviour {
 				}
 				
 				
-				PlayerController controller = (PlayerController)g.GetComponent<PlayerController>();
+				PlayerController controller = g.GetComponent<PlayerController>();
 				if( null != controller ){
 					controller.Stop();
 				}
@@ -719,17 +719,8 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	private PlugVector3Path MakePlugVector3Path()
 	{
-		PathByAttackPlayerAndDifficulty		hazardPath;
-		hazardPath = hazardPaths[spawnPath.attackPlayer];
-		pathsByDifficulty = hazardPath.pathsByDifficulty;
-		PathByDifficulty	pathByDifficulty;
-		pathByDifficulty	= pathsByDifficulty[spawnPath.difficulty ];
-		paths	= pathByDifficulty.paths;
-		Path 				pathObj;
-		pathObj = paths[Random.Range(0, paths.Length)];
-
-				
-		PlugVector3Path		plug = new PlugVector3Path( pathObj.Points, false, PathType.Curved );
-		return plug;
+		pathsByDifficulty = hazardPaths[spawnPath.attackPlayer].pathsByDifficulty;
+		paths	= pathsByDifficulty[spawnPath.difficulty].paths;
+		return new PlugVector3Path( paths[Random.Range(0, paths.Length)].Points, false, PathType.Curved );
 	}
 }
