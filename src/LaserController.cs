@@ -14,10 +14,10 @@ public class LaserController : MonoBehaviour {
 	
 	/// <summary>
 	/// Index is the player id: element 0 is the first prefab, element 1 the second; the combined
-	/// beam is kept apart in pl.
+	/// beam is kept apart in pentaLaser.
 	/// </summary>
-	private List<Laser> ll = new List<Laser>();
-	Laser pl;
+	private List<Laser> lasers = new List<Laser>();
+	Laser pentaLaser;
 
 	private SoundManager sm;
 	private bool isCross = false;
@@ -38,23 +38,21 @@ public class LaserController : MonoBehaviour {
 	void Start () {
 		// create lasers
 		GameObject obj = (GameObject)Instantiate (bLaserPrefab, Vector3.zero, Quaternion.identity);
-		Laser l = obj.GetComponent<Laser> ();
-		ll.Add (l);
+		lasers.Add (obj.GetComponent<Laser> ());
 
 		obj = (GameObject)Instantiate (rLaserPrefab, Vector3.zero, Quaternion.identity);
-		l = obj.GetComponent<Laser> ();
-		ll.Add (l);
+		lasers.Add (obj.GetComponent<Laser> ());
 		
 		obj = (GameObject)Instantiate (pLaserPrefab, Vector3.zero, Quaternion.identity);
-		pl = obj.GetComponent<Laser> ();
+		pentaLaser = obj.GetComponent<Laser> ();
 
 		obj = GameObject.FindGameObjectWithTag ("SoundManager");
 		sm = obj.GetComponent<SoundManager>();
 
 		// Beams start hidden until a ray is submitted.
-		ll[0].Deactivate();
-		ll[1].Deactivate();
-		pl.Deactivate();
+		lasers[0].Deactivate();
+		lasers[1].Deactivate();
+		pentaLaser.Deactivate();
 	}
 
 	void FixedUpdate(){
@@ -64,10 +62,10 @@ public class LaserController : MonoBehaviour {
 		// Clearing here means Update sees a ray only if Shoot ran after the last physics step.
 		rayList.Clear ();
 
-		ll[0].Deactivate();
-		ll[1].Deactivate();
+		lasers[0].Deactivate();
+		lasers[1].Deactivate();
 		
-		pl.Deactivate();
+		pentaLaser.Deactivate();
 	}
 
 	// Call by Player from its pos
@@ -92,19 +90,19 @@ public class LaserController : MonoBehaviour {
 			Vector3 worldToScreenHitPos = Camera.main.WorldToScreenPoint(end);
 			// Only hits visible on screen deal damage, so off-screen enemies are not hurt.
 			if (rect.Contains (worldToScreenHitPos)) {
-				Health hp = hit.collider.gameObject.GetComponent<Health>();
-				if (hp != null) {
-					hp.hpAdd(-1 * sLaserDamage);
+				Health health = hit.collider.gameObject.GetComponent<Health>();
+				if (health != null) {
+					health.hpAdd(-1 * sLaserDamage);
 				}
 			}
 		} else {
 			end = (r.origin + r.direction * 100);
 		}
 		
-		ll[playerId].startPoint = r.origin;
-		ll[playerId].endPoint = end;
+		lasers[playerId].startPoint = r.origin;
+		lasers[playerId].endPoint = end;
 		
-		ll[playerId].Activate();
+		lasers[playerId].Activate();
 	}
 
 	// Update is called once per frame
@@ -122,11 +120,9 @@ public class LaserController : MonoBehaviour {
 			// get xz 2D vector
 			Vector2[] d2 = new Vector2[2];
 			for (int i = 0; i < 2; i++) {
-				Ray r = rayList [i];
-				Vector3 rd = r.direction;
 				// Directions are scaled to length 100 so the segment parameters below cover the
 				// full beam range.
-				Vector3 v = rd.normalized * 100;
+				Vector3 v = rayList [i].direction.normalized * 100;
 				d2[i] = new Vector2(v.x, v.z);
 			}
 			
@@ -184,13 +180,13 @@ public class LaserController : MonoBehaviour {
 					
 					Vector3 hitPos = hit[i].point;
 					
-					Vector3 worldToScreenHitPos = Camera.main.camera.WorldToScreenPoint(hitPos);
+					Vector3 worldToScreenHitPos = Camera.main.WorldToScreenPoint(hitPos);
 					Ray r = rayList [i];
 					
 					if (rect.Contains (worldToScreenHitPos)) {
-						Health hp = hit[i].collider.gameObject.GetComponent<Health>();
-						if (hp != null) {
-							hp.hpAdd(-1 * sLaserDamage);
+						Health health = hit[i].collider.gameObject.GetComponent<Health>();
+						if (health != null) {
+							health.hpAdd(-1 * sLaserDamage);
 						}
 					} else {
 						hitPos = (r.origin + r.direction * 100);
@@ -206,23 +202,23 @@ public class LaserController : MonoBehaviour {
 			// and the cross sound may play again next time.
 			if (isHit[0] || isHit[1] || dist[0] == float.MaxValue) {
 				// if either cross point or hit point is beyond laser beam range, not cross
-				ll[0].startPoint = rayList[0].origin;
-				ll[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, 0, d2[0].y);
-				ll[0].Activate ();
+				lasers[0].startPoint = rayList[0].origin;
+				lasers[0].endPoint = rayList [0].origin + new Vector3 (d2 [0].x, 0, d2[0].y);
+				lasers[0].Activate ();
 				
-				ll[1].startPoint = rayList[1].origin;
-				ll[1].endPoint = rayList [1].origin + new Vector3 (d2 [1].x, 0, d2[1].y);
-				ll[1].Activate ();
+				lasers[1].startPoint = rayList[1].origin;
+				lasers[1].endPoint = rayList [1].origin + new Vector3 (d2 [1].x, 0, d2[1].y);
+				lasers[1].Activate ();
 				isCross = false;  
 			} else {
 				// draw laser
-				ll[0].startPoint = rayList[0].origin;
-				ll[0].endPoint = cross;
-				ll[0].Activate ();
+				lasers[0].startPoint = rayList[0].origin;
+				lasers[0].endPoint = cross;
+				lasers[0].Activate ();
 				
-				ll[1].startPoint = rayList[1].origin;
-				ll[1].endPoint = cross;
-				ll[1].Activate ();
+				lasers[1].startPoint = rayList[1].origin;
+				lasers[1].endPoint = cross;
+				lasers[1].Activate ();
 				
 				// isCross makes the cross sound play once per crossing instead of every frame.
 				if (!isCross) {
@@ -236,24 +232,23 @@ public class LaserController : MonoBehaviour {
 
 				RaycastHit hit2;
 				if (Physics.Raycast (ray, out hit2, 100)) {
-					Vector3 worldToScreenHitPos = Camera.main.camera.WorldToScreenPoint(hit2.point);
+					Vector3 worldToScreenHitPos = Camera.main.WorldToScreenPoint(hit2.point);
 					end = hit2.point;
-					Rect rect2 = new Rect(0, 0, Screen.width, Screen.height);
-					if (rect2.Contains (worldToScreenHitPos)) {
-						Health hp = hit2.collider.gameObject.GetComponent<Health>();
-						if (hp != null) {
+					if (rect.Contains (worldToScreenHitPos)) {
+						Health health = hit2.collider.gameObject.GetComponent<Health>();
+						if (health != null) {
 							// The combined beam uses wLaserDamage instead of sLaserDamage.
-							hp.hpAdd(-1 * wLaserDamage);
+							health.hpAdd(-1 * wLaserDamage);
 						}
 					}
 				} else {
 					end = (ray.origin + ray.direction * 100);
 				}
 				
-				pl.startPoint = ray.origin;
-				pl.endPoint = end;
+				pentaLaser.startPoint = ray.origin;
+				pentaLaser.endPoint = end;
 				
-				pl.Activate();
+				pentaLaser.Activate();
 			}
 		}
 	}

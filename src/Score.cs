@@ -17,7 +17,7 @@ public class Score : MonoBehaviour
 	{
 		UILabel label = GetComponent<UILabel>();
 		label.text = "+" + score.ToString();
-		screenPos = Camera.main.camera.WorldToScreenPoint(position);
+		screenPos = Camera.main.WorldToScreenPoint(position);
 		// Shifted so screen centre is the origin, matching the label's local position.
 		screenPos = new Vector3(screenPos.x-Screen.width*0.5f,screenPos.y-Screen.height*0.5f,0);
 	}

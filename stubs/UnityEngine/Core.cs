@@ -149,7 +149,6 @@ namespace UnityEngine
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
-		public Camera camera { get { return GetComponent<Camera> (); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem> (); } }
 
 		public T GetComponent<T> () where T : class { return go.GetComponent<T> (); }
