@@ -109,11 +109,11 @@ public class BossWeaponController_roi8 : BossWeaponController {
 		case 1:
 			// Example: 10 s into mode 1, x = sin(0.1)*8 ≈ 0.80 and z = sin(1.0)*2 ≈ 1.68. The x
 			// sway has a period of about 628 s.
-			Vector3 differentVector = new Vector3(
+			Vector3 moveVector1 = new Vector3(
 				Mathf.Sin((Time.time - startTime) * 0.01f) * 8.0f ,
 				0 ,
 				Mathf.Sin((Time.time - startTime) * 0.1f) * 2.0f);
-			this.gameObject.transform.position = defaultPosition + differentVector;
+			this.gameObject.transform.position = defaultPosition + moveVector1;
 			break;
 
 		case 2:
@@ -136,8 +136,7 @@ public class BossWeaponController_roi8 : BossWeaponController {
 		if(shotSpawn.Length < 2)
 			return;
 
-		// Aims at targets[0], jittered by up to ±3 in x and z, with a third argument between 5 and
-		// 10.
+		// Aims at targets[0], jittered by up to ±3 in x and z, at a speed between 5 and 10.
 		Fire(shotSpawn[0].position , targets[0] + new Vector3(Random.Range(-3.0f,3.0f),0,Random.Range(-3.0f,3.0f)) , Random.Range(5.0f,10.0f));
 		Fire(shotSpawn[1].position , targets[0] + new Vector3(Random.Range(-3.0f,3.0f),0,Random.Range(-3.0f,3.0f)) , Random.Range(5.0f,10.0f));
 	}

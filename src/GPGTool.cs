@@ -37,7 +37,7 @@ public class GPGTool : MonoBehaviour {
         return loginSuccess;
     }
     //スコア送信
-    public void RegisterScore(int score, bool isShowLeadboard = false)
+    public void RegisterScore(int score, bool isShowLeaderboard = false)
     {
         //ログインしているかチェック(どっちか)
         if (!loginSuccess)
@@ -52,7 +52,7 @@ public class GPGTool : MonoBehaviour {
                 if (success)
                 {
                     //スコア送信に失敗したら、リーダーボード表示はしない(引数がfalseなら表示しない)
-                    if (isShowLeadboard)
+                    if (isShowLeaderboard)
                     {
                         (Social.Active as GooglePlayGames.PlayGamesPlatform).ShowLeaderboardUI(leaderboard);
                     }

@@ -97,8 +97,6 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 
-		Vector3 player2mouse = new Vector3(0.0f, 0.0f, 1.0f);
-		player2mouse = gameObject.transform.rotation * player2mouse;
 		Ray r = new Ray (shotSpawn.transform.position, shotSpawn.transform.forward);
 		laserController.Shoot (playerID, r);
 	}
@@ -146,15 +144,15 @@ public class PlayerController : MonoBehaviour
 			Vector3 axis = new Vector3(0.0f, 1.0f, 0.0f);
 			stick.transform.rotation.ToAngleAxis(out curRot, out axis);
 			//angle adjust
-			float creAngle = (touchPos.x - uiArea.xMin) / uiArea.width;
-			creAngle = (-1 * 90 + 13) + creAngle * (2 * (90 - 13));
+			float touchAngle = (touchPos.x - uiArea.xMin) / uiArea.width;
+			touchAngle = (-1 * 90 + 13) + touchAngle * (2 * (90 - 13));
 
 			// The sound plays only on a jump of more than 30 degrees.
-			if (30 < Mathf.Abs(creAngle - curRot * axis.y)) {
+			if (30 < Mathf.Abs(touchAngle - curRot * axis.y)) {
 				sm.PlaySE(stickSe);
 			}
 			
-			stick.transform.rotation = Quaternion.AngleAxis(creAngle, new Vector3(0, 1, 0));
+			stick.transform.rotation = Quaternion.AngleAxis(touchAngle, new Vector3(0, 1, 0));
 		}
 	}
 }

@@ -18,8 +18,7 @@ public class UILevelProgressBar : MonoBehaviour {
 		// Expects children Dot1..Dot8 under Dots.
 		dots = new GameObject[8];
 		for (int i = 0; i <= 7; i++) {
-			GameObject obj = (GameObject)t.FindChild ("Dot" + (i+1)).gameObject;
-			dots[i] = obj;
+			dots[i] = t.FindChild ("Dot" + (i+1)).gameObject;
 		}
 
 		// A highLevel above 8 would run past the array.
