@@ -8,7 +8,7 @@ public class BeamTests
 	/// <summary>Both beams start half a unit above the play plane.</summary>
 	static void Raise () { Play.Player (0).shotSpawn.localPosition = Play.Player (1).shotSpawn.localPosition = new Vector3 (0, 0.5f, 0); }
 
-	/// <summary>Job 7: a press across a player's area turns its stick from -77 to +77 degrees; a big jump sounds.</summary>
+	/// <summary>A press across a player's area turns its stick from -77 to +77 degrees; a big jump sounds.</summary>
 	[Fact]
 	public void PressTurnsTheStick ()
 	{
@@ -41,7 +41,7 @@ public class BeamTests
 		Assert.DoesNotContain ("twin_se_light01", output);
 	}
 
-	/// <summary>Job 8: 1.5 s after start each beam runs 100 units along its stick, or takes 10 hp a frame from what it hits.</summary>
+	/// <summary>1.5 s after start each beam runs 100 units along its stick, or takes 10 hp a frame from what it hits.</summary>
 	[Fact]
 	public void BeamsRunAlongTheSticksAndHurt ()
 	{
@@ -61,7 +61,7 @@ public class BeamTests
 		Assert.Equal (-7f, beam.endPoint.z, 3);
 	}
 
-	/// <summary>Job 9: beams meeting before any hit end at the crossing; one cross sound; the combined beam takes 30 hp a frame.</summary>
+	/// <summary>Beams meeting before any hit end at the crossing; one cross sound; the combined beam takes 30 hp a frame.</summary>
 	[Fact]
 	public void CrossedBeamsCombine ()
 	{

@@ -48,7 +48,7 @@ public class BossTests
 		return runs;
 	}
 
-	/// <summary>Job 12, each boss: it first stands still and fires nothing; it moves in moveMode 1; in
+	/// <summary>Each boss first stands still and fires nothing; it moves in moveMode 1; in
 	/// moveMode 2 it holds still while its spawn points slide; each Fire action fires; _roi1 spawns an
 	/// enemy, _roi8 moves its hands.</summary>
 	[Theory]

@@ -4,7 +4,7 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>Job 6: labels, the players' landing, battle music, the record button and an interstitial.</summary>
+	/// <summary>Labels, the players' landing, battle music, the record button and an interstitial.</summary>
 	[Fact]
 	public void SetUpLandsThePlayers ()
 	{
@@ -28,7 +28,7 @@ public class GameTests
 		Assert.True (Play.Find<Admob> ("SocialController").IsInterstitialLoaded ());
 	}
 
-	/// <summary>Job 13: the next level's label, banner, music, stored level, background and waves.</summary>
+	/// <summary>The next level's label, banner, music, stored level, background and waves.</summary>
 	[Fact]
 	public void LevelUpStartsTheNextLevel ()
 	{
@@ -51,7 +51,7 @@ public class GameTests
 		Assert.False (Play.Find<UILabel> ("GameClearText").enabled);
 	}
 
-	/// <summary>Job 14 and the level ceiling: the last boss ends the game with the window; no level follows.</summary>
+	/// <summary>The last boss ends the game with the window; no level follows.</summary>
 	[Fact]
 	public void LastBossClearsTheGame ()
 	{
@@ -75,7 +75,7 @@ public class GameTests
 		Assert.Null (Play.Boss ());
 	}
 
-	/// <summary>Job 15: one player lost, the other explodes; after the wait the window, the stored score, the board; the boss leaves.</summary>
+	/// <summary>One player lost, the other explodes; after the wait the window, the stored score, the board; the boss leaves.</summary>
 	[Fact]
 	public void GameOverShowsTheWindowAndPostsTheScore ()
 	{

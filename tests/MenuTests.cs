@@ -3,7 +3,7 @@ using Xunit;
 
 public class MenuTests
 {
-	/// <summary>Job 17 and the pause buttons' colliders: pause stops time, shows the scores and takes no second press; resume undoes it.</summary>
+	/// <summary>Pause stops time, shows the scores and takes no second press; resume undoes it.</summary>
 	[Fact]
 	public void PauseAndResume ()
 	{
@@ -24,7 +24,7 @@ public class MenuTests
 		Assert.True (Play.Find<SphereCollider> ("PauseButton").enabled);
 	}
 
-	/// <summary>Job 18: Home unpauses and loads the title.</summary>
+	/// <summary>Home unpauses and loads the title.</summary>
 	[Fact]
 	public void HomeLeavesForTheTitle ()
 	{
@@ -39,7 +39,7 @@ public class MenuTests
 		Assert.Contains ("Scene: title", output);
 	}
 
-	/// <summary>Job 19: at game over Retry shows the loaded interstitial, whose close reloads the game.</summary>
+	/// <summary>At game over Retry shows the loaded interstitial, whose close reloads the game.</summary>
 	[Fact]
 	public void RetryShowsTheInterstitialThenReloads ()
 	{
@@ -77,7 +77,7 @@ public class MenuTests
 		Assert.Equal (1, Application.loadedLevel);
 	}
 
-	/// <summary>Job 20: record swaps the buttons; stop keeps level and score with the clip and replays it; game over stops a recording.</summary>
+	/// <summary>Record swaps the buttons; stop keeps level and score with the clip and replays it; game over stops a recording.</summary>
 	[Fact]
 	public void RecordAndStop ()
 	{
@@ -97,7 +97,7 @@ public class MenuTests
 		Assert.NotNull (GameObject.Find ("RecordButton"));
 	}
 
-	/// <summary>Job 21: Share replays this game's recording if one was made, else opens the post address.</summary>
+	/// <summary>Share replays this game's recording if one was made, else opens the post address.</summary>
 	[Theory]
 	[InlineData (false, "OpenURL: http://twitter.com/intent/tweet?text=My+score+is+0.")]
 	[InlineData (true, "Everyplay: replaying")]

@@ -3,7 +3,7 @@ using Xunit;
 
 public class PartsTests
 {
-	/// <summary>Job 16: enemy and player both go on contact; a boss bolt takes a player; enemies leaving the boundary go, the boss does not.</summary>
+	/// <summary>Enemy and player both go on contact; a boss bolt takes a player; enemies leaving the boundary go, the boss does not.</summary>
 	[Fact]
 	public void CollisionsAndTheBoundary ()
 	{
@@ -31,7 +31,7 @@ public class PartsTests
 		Assert.NotNull (Play.Boss ());
 	}
 
-	/// <summary>Job 16: an explosion lives startDelay + lifeTime, drifts along its forward at its speed, and goes when "Destroy" is called.</summary>
+	/// <summary>An explosion lives startDelay + lifeTime, drifts along its forward at its speed, and goes when "Destroy" is called.</summary>
 	[Fact]
 	public void ExplosionsDriftAndGo ()
 	{
@@ -50,7 +50,7 @@ public class PartsTests
 		Assert.True (explosions[0] == null);
 	}
 
-	/// <summary>Job 22: a click toggles the window; with none set nothing happens.</summary>
+	/// <summary>A click toggles the window; with none set nothing happens.</summary>
 	[Fact]
 	public void PopUpWindowToggles ()
 	{
@@ -64,7 +64,7 @@ public class PartsTests
 		Assert.Null (GameObject.Find ("HelpWindow"));
 	}
 
-	/// <summary>Job 24 and sign-out: each call signs in where needed; after SignOut the next call signs in again.</summary>
+	/// <summary>Each call signs in where needed; after SignOut the next call signs in again.</summary>
 	[Fact]
 	public void LeaderboardTool ()
 	{
@@ -85,7 +85,7 @@ public class PartsTests
 		Assert.Contains ("Achievements: none", output);
 	}
 
-	/// <summary>Job 25: the clouds' texture scrolls and they fade in over finTime.</summary>
+	/// <summary>The clouds' texture scrolls and they fade in over finTime.</summary>
 	[Fact]
 	public void CloudsScrollAndFadeIn ()
 	{

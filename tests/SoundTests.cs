@@ -5,7 +5,7 @@ using Xunit;
 
 public class SoundTests
 {
-	/// <summary>Job 23: effects play by name; a new track starts a second after the old one fades.</summary>
+	/// <summary>Effects play by name; a new track starts a second after the old one fades.</summary>
 	[Fact]
 	public void PlaysEffectsAndSwapsTracks ()
 	{

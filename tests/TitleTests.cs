@@ -3,7 +3,7 @@ using Xunit;
 
 public class TitleTests
 {
-	/// <summary>Job 1: sign-in, 2 s of background scroll, buttons fade and stop taking clicks, then "main_roi" with SocialController kept.</summary>
+	/// <summary>Sign-in, 2 s of background scroll, buttons fade and stop taking clicks, then "main_roi" with SocialController kept.</summary>
 	[Fact]
 	public void StartLoadsTheGameAfterTheScroll ()
 	{
@@ -25,7 +25,7 @@ public class TitleTests
 		Assert.Same (social, GameObject.Find ("SocialController"));
 	}
 
-	/// <summary>Job 2: the title fades out, then the window shows the stored high score and level; Home brings the title back.</summary>
+	/// <summary>The title fades out, then the window shows the stored high score and level; Home brings the title back.</summary>
 	[Fact]
 	public void HighScoreWindowShowsStoredValues ()
 	{
@@ -63,7 +63,7 @@ public class TitleTests
 		Assert.Null (GameObject.Find ("Dot1"));
 	}
 
-	/// <summary>Job 3: the same for the credit window.</summary>
+	/// <summary>The same for the credit window.</summary>
 	[Fact]
 	public void CreditWindowOpensAndCloses ()
 	{
@@ -78,7 +78,7 @@ public class TitleTests
 		Assert.NotNull (GameObject.Find ("Title"));
 	}
 
-	/// <summary>Job 4: the post address with the stored high score, escaped.</summary>
+	/// <summary>The post address with the stored high score, escaped.</summary>
 	[Fact]
 	public void ShareOpensThePostAddress ()
 	{
@@ -90,7 +90,7 @@ public class TitleTests
 		Assert.Contains ("https%3A%2F%2Fplay.google.com%2F", output);
 	}
 
-	/// <summary>Job 5: signs in, reports the stored high score, shows that board.</summary>
+	/// <summary>Signs in, reports the stored high score, shows that board.</summary>
 	[Fact]
 	public void LeaderboardReportsAndShows ()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class WaveTests
 {
-	/// <summary>Job 10: after startWait one hazard every spawnWait, at a spawn point, flying its path.</summary>
+	/// <summary>After startWait one hazard every spawnWait, at a spawn point, flying its path.</summary>
 	[Fact]
 	public void WaveSpawnsItsHazards ()
 	{
@@ -41,7 +41,7 @@ public class WaveTests
 		Assert.Empty (Play.Enemies ());
 	}
 
-	/// <summary>Job 11: explosion, score on both labels, a rising "+N" that vanishes, the death sound.</summary>
+	/// <summary>Explosion, score on both labels, a rising "+N" that vanishes, the death sound.</summary>
 	[Fact]
 	public void DeadEnemyScores ()
 	{
@@ -66,7 +66,7 @@ public class WaveTests
 		Assert.True (label == null);
 	}
 
-	/// <summary>Job 12: after the waves the boss comes with its music and HP bar, blinks when hit, moves, fires and spawns.</summary>
+	/// <summary>After the waves the boss comes with its music and HP bar, blinks when hit, moves, fires and spawns.</summary>
 	[Fact]
 	public void BossComesAfterTheWaves ()
 	{
